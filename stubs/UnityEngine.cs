@@ -295,8 +295,7 @@ public static class Engine {
 	static int frame;
 
 	// Loads scene 0 and runs its first frame, at time 0, as a start of the game does. Objects of an
-	// earlier start count as destroyed.
-	// With a prefs file, PlayerPrefs are read from it and written to it.
+	// earlier start count as destroyed. With a prefs file, PlayerPrefs are read from it and written to it.
 	public static void Start(string[] names, Action[] builders, string prefsPath) {
 		doomed.AddRange(objects);
 		Flush();
@@ -335,7 +334,7 @@ public static class Engine {
 		foreach (var b in behaviours.ToArray())
 			if (Live(b) && b.started) Call(b, "Update");
 		foreach (var r in routines.ToArray())
-			if (r.frame < frame && Time.time >= r.until && !r.owner.destroyed) {
+			if (r.frame < frame && Time.time >= r.until) {
 				routines.Remove(r);
 				Resume(r);
 			}
