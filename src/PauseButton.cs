@@ -50,7 +50,7 @@ public class PauseButton : MonoBehaviour {
 	}
 	
 		void Update(){
-		if(Input.GetKeyUp(KeyCode.Escape) && !GlobalVariables.dead){
+		if(Input.GetKeyUp(KeyCode.Escape) && !GlobalVariables.dead && GlobalVariables.gameStarted && !GlobalVariables.gamePaused){
 			PauseGame();
 		}
 		

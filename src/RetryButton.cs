@@ -26,6 +26,7 @@ public class RetryButton : MonoBehaviour {
 		transform.localScale = new Vector2 (1f, 1f);
 		if(pressed == true) {
 			GlobalVariables.gameStarted = true;
+			GlobalVariables.gamePaused = false;
 			GlobalVariables.score = 0;
 			Application.LoadLevel ("LevelRabbit");
 		}

@@ -28,13 +28,14 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	void Awake () {
-		// The first instance survives scene loads and later copies are destroyed; Destroy applies
-		// at frame end, so the lookups below still run.
+		// The first instance survives scene loads; later copies are destroyed and leave the
+		// statics and the music to it.
 		if(soundManager == null) {
 			DontDestroyOnLoad(gameObject);
 			soundManager = this;
 		} else if (soundManager != this) {
 			Destroy(gameObject);
+			return;
 		}
 		
 		jump = GameObject.Find("JumpSound").GetComponent<AudioSource>();

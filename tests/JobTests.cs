@@ -273,7 +273,9 @@ public class JobTests {
 
 	[Fact]
 	public void PauseButtonStopsTimeAndTheControls() {
-		var host = Level();
+		var host = MainMenu();
+		host.Run("click StatisticsButton"); // the open panel's pause flag must not reach the level
+		host.Run("click PlayButton");
 		PlayerPrefs.SetInt("HighScore", 50);
 		host.Run("click PauseButton");
 		Assert.Equal(0, Time.timeScale);
@@ -393,6 +395,7 @@ public class JobTests {
 		var host = Level();
 		GlobalVariables.gameStarted = false;
 		host.Run("click PauseButton");
+		host.Run("key Escape");
 		Assert.False(GlobalVariables.gamePaused);
 		Die(host, 0, 0);
 		host.Run("key Escape");
