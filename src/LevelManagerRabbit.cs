@@ -126,22 +126,22 @@ public class LevelManagerRabbit : MonoBehaviour {
 
 	//set check points
 	public void SetCheckPoints(){
-		int temp = 0;
+		int nextCheckPointDay = 0;
 		if(GlobalVariables.score/24 <1){
-			temp=1;
+			nextCheckPointDay=1;
 		}else if (GlobalVariables.score > 1 && GlobalVariables.score/24 <2){
-			temp=2;
+			nextCheckPointDay=2;
 		}else if (GlobalVariables.score > 2 && GlobalVariables.score/24 <4){
-			temp=4;
+			nextCheckPointDay=4;
 		}else if (GlobalVariables.score > 4 && GlobalVariables.score/24 <8){
-			temp=8;
+			nextCheckPointDay=8;
 		}else if (GlobalVariables.score > 8 && GlobalVariables.score/24 <16){
-			temp=16;
+			nextCheckPointDay=16;
 		}else if (GlobalVariables.score > 16 && GlobalVariables.score/24 <32){
-			temp=32;
-		}else{temp = 64;}
+			nextCheckPointDay=32;
+		}else{nextCheckPointDay = 64;}
 		
-		checkPointText.GetComponent<TextMesh>().text = "next Checkpoint on day "+temp.ToString();		
+		checkPointText.GetComponent<TextMesh>().text = "next Checkpoint on day "+nextCheckPointDay.ToString();		
 	}
 
 }

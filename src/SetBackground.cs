@@ -7,11 +7,11 @@ using UnityEngine;
 public class SetBackground : MonoBehaviour {
 	private int startBackground;
 	
-	private TextMesh nextChapterText;
+	private TextMesh nextCheckPointText;
 	
 	void Awake () {
 		startBackground = 0;
-		nextChapterText = GameObject.Find ("NextCheckpoint").GetComponent<TextMesh>();
+		nextCheckPointText = GameObject.Find ("NextCheckpoint").GetComponent<TextMesh>();
 	}
 	
 	public void ChangeBackground () {
@@ -24,7 +24,7 @@ public class SetBackground : MonoBehaviour {
 				SoundManager.dayToNightChange.Play();
 			}
 			
-			nextChapterText.color = new Color (1f, 1f, 1f);
+			nextCheckPointText.color = new Color (1f, 1f, 1f);
 			startBackground = 1;
 		} else {
 			// Speed -1 from normalized time 1 plays the same clip backwards, end to start.
@@ -36,7 +36,7 @@ public class SetBackground : MonoBehaviour {
 				SoundManager.nightToDayChange.Play();
 			}
 			
-			nextChapterText.color = new Color (.84f, .28f, .17f);
+			nextCheckPointText.color = new Color (.84f, .28f, .17f);
 			startBackground = 0;
 		}
 	}
