@@ -86,7 +86,7 @@ public class DeathCollider : MonoBehaviour {
 			{
 				PlayerPrefs.SetInt("TottalFalls",PlayerPrefs.GetInt("TottalFalls")+1);
 				
-				fallsSet=!fallsSet;
+				fallsSet=true;
 			}
 		}
 	}

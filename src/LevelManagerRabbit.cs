@@ -58,7 +58,6 @@ public class LevelManagerRabbit : MonoBehaviour {
 		platformNumber1.GetComponent<PlatformMoverController>().SetSprite(nr);
 		lastPlatformSpeed = platformNumber1.GetComponent<PlatformMoverController>().moveSpeed;//set last platform speed
 		
-		bool tempDir = platformNumber1.GetComponent<PlatformMoverController>().direction;//holds random platform's direction
 		platformPositionY+=7;
 		
 		nr = Random.Range(0,5);//set random platform
@@ -68,7 +67,7 @@ public class LevelManagerRabbit : MonoBehaviour {
 		
 		platformNumber2.GetComponent<PlatformMoverController>().SetSprite(nr);
 		lastPlatformSpeed = platformNumber2.GetComponent<PlatformMoverController>().moveSpeed;//set last platform speed
-		platformNumber2.GetComponent<PlatformMoverController>().direction = !tempDir;//set platform's reversed direction
+		platformNumber2.GetComponent<PlatformMoverController>().direction = !platformNumber1.GetComponent<PlatformMoverController>().direction;//set platform's reversed direction
 		platformPositionY+=7;
 		
 		if(platformNumber2.GetComponent<PlatformMoverController>().moveSpeed - GlobalVariables.lastPlatformSpeed < 1 && platformNumber2.GetComponent<PlatformMoverController>().moveSpeed - GlobalVariables.lastPlatformSpeed > 0){//if random generated speed is + 1 form last platform speed make it more bigger
