@@ -136,9 +136,9 @@ public class JobTests {
 	public void MainMenuAnimationEventsPlayTheLoops() {
 		var host = MainMenu();
 		host.Run("send MainMenuRabbit TriggerAnimation2");
-		host.Run("send MainMenuTittle TriggerAnimation2");
+		host.Run("send MainMenuTitle TriggerAnimation2");
 		Assert.Equal("MainMenuRabbitFloatAnimation", Get<Animation>("MainMenuRabbit").lastPlayed);
-		Assert.Equal("MainMenuTittleScaleLoop", Get<Animation>("MainMenuTittle").lastPlayed);
+		Assert.Equal("MainMenuTittleScaleLoop", Get<Animation>("MainMenuTitle").lastPlayed);
 	}
 
 	[Fact]

@@ -143,7 +143,7 @@ public class Host {
 		close.musicButton = musicButton;
 		Add<RetryButton>("PlayButton");
 		Add<Animation>("MainMenuRabbit").gameObject.AddComponent<MainMenuRabbitAnimationController>();
-		Add<Animation>("MainMenuTittle").gameObject.AddComponent<MainMenuTittleAnimationController>();
+		Add<Animation>("MainMenuTitle").gameObject.AddComponent<MainMenuTittleAnimationController>();
 	}
 
 	static void LevelRabbit() {
